@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class UDID : MonoBehaviour
+{
+	/// <summary>
+	/// Empty Start: the component adds no behaviour.
+	/// </summary>
+	void Start ()
+	{
+	}
+}
