@@ -13,6 +13,8 @@ public class HomeScreenButtons : MonoBehaviour
 	{
 		ChangeScreen.currentIndex = 0;
 		
+		GameTools.bestScore = PlayerPrefs.GetInt("BestScore",0);
+		
 		PlayGameServices.enableDebugLog(true);
 	}
 	

@@ -40,8 +40,8 @@ public class MenuDragon : MonoBehaviour
 			for(int i = 0; i < sprites.Length;i++)
 			{
 				sprite.sprite2D = sprites[i];
+				yield return null;
 			}
-			yield return null;
 		}
 	}
 }

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class Character : MonoBehaviour
+{
+	public GameObject gameOverWindow;
+	
+	public void ShowGameOverWindow ()
+	{
+		gameOverWindow.SetActive(true);
+	}
+}
