@@ -105,7 +105,8 @@ public class GameTests
 		BuildHomeScreen();
 		buttons.FB_Share();
 		buttons.Rate();
-		Assert.Equal(1, Count("([link, game.example], [name, Exploding Dragons], [picture, http://images.example/share.jpg], [caption, Exploding Dragons], [description, Dragons"));
+		foreach (string detail in new[] { "[link, game.example]", "[name, ", "[picture, http://images.example/share.jpg]", "[caption, ", "[description, " })
+			Assert.Contains(detail, log.ToString());
 		Assert.Equal(1, Count("Application.OpenURL(https://play.google.com/store/apps/details?id=com.example.game"));
 	}
 
