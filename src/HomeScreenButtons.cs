@@ -57,6 +57,11 @@ public class HomeScreenButtons : MonoBehaviour
 		PlayGameServices.showLeaderboard ("YOUR_LEADERBOARD_ID", GPGLeaderboardTimeScope.AllTime);
 	}
 	
+	void OnDestroy ()
+	{
+		GPGManager.authenticationSucceededEvent -= GPGManager_authenticationSucceededEvent;
+	}
+	
 	public void FB_Share()
 	{
 			// These are the keys the share dialog reads; the link and picture are what the post

@@ -35,7 +35,7 @@ public class MenuDragon : MonoBehaviour
 	private IEnumerator SpriteAnimation()
 	{
 		
-		while (true)
+		while (sprites.Length > 0)
 		{
 			for(int i = 0; i < sprites.Length;i++)
 			{

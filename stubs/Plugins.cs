@@ -1,5 +1,5 @@
 // Stand-ins for the plug-ins (NGUI, Google Play Games sign-in, Facebook sharing, AdMob): each call prints
-// its arguments; nothing answers on its own what the real service would decide.
+// its arguments.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -35,8 +35,7 @@ public static class GPGManager
 	public static void authenticationSucceeded(string playerId)
 	{
 		PlayGameServices.signedIn = true;
-		if (authenticationSucceededEvent != null)
-			authenticationSucceededEvent(playerId);
+		authenticationSucceededEvent?.Invoke(playerId);
 	}
 }
 

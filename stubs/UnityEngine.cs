@@ -17,6 +17,7 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj)
 		{
+			(obj as GameObject)?.SendMessage("OnDestroy");
 			obj.destroyed = true;
 			Engine.objects.Remove(obj as GameObject);
 		}
@@ -290,8 +291,7 @@ namespace UnityEngine
 		// A new run: no objects, routines or saved values.
 		public static void Reset()
 		{
-			objects.ForEach(o => o.destroyed = true);
-			objects.Clear();
+			objects.FindAll(o => true).ForEach(Object.Destroy);
 			routines.Clear();
 			PlayerPrefs.values.Clear();
 			Time.time = 0;

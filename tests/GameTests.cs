@@ -20,7 +20,6 @@ public class GameTests
 		GameTools.paused = GameTools.mute = false;
 		GameTools.moveDragons = true;
 		PlayGameServices.signedIn = false;
-		GPGManager.authenticationSucceededEvent = null;
 	}
 
 	int Count(string text)
@@ -163,6 +162,7 @@ public class GameTests
 	{
 		BuildHomeScreen();
 		menuDragon.transform.position = new Vector3(5, 1);
+		Make<MenuDragon>("Still dragon").sprites = new Sprite[0];
 		foreach (int shown in new[] { 0, 1, 0 })
 		{
 			Engine.Step();
