@@ -38,12 +38,12 @@ public class Scaler : MonoBehaviour
 	
 	void Scale()
 	{
-		float _f = edithorWidth/edithorHeight;
-		float _g = (float)Screen.width/(float)Screen.height;
+		float editorAspect = edithorWidth/edithorHeight;
+		float screenAspect = (float)Screen.width/Screen.height;
 		// f never exceeds 1, but val can. For an 800x480 layout: on 1280x720, f=1 and val≈1.07; on
 		// 1024x768, f=0.8 and val=0.8.
-		f = _f < _g ? 1 : _g/_f;
-		float val = (float)Screen.width/(float)Screen.height /(edithorWidth/edithorHeight);
+		f = editorAspect < screenAspect ? 1 : screenAspect/editorAspect;
+		float val = screenAspect/editorAspect;
 		// A shared static, so the last Scaler to run sets it. TheDragon reads it for its spawn
 		// range.
 		scale = val;
