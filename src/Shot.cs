@@ -64,7 +64,6 @@ public class Shot : MonoBehaviour
 			return;
 		
 		Vector3 dir = comparePos_End.position - comparePos.position;
-		dir = new Vector3(dir.x,dir.y,dir.z);
 		
 		if(dir == Vector3.zero)
 			return;
