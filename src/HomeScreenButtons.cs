@@ -95,7 +95,7 @@ public class HomeScreenButtons : MonoBehaviour
 	
 	public void Mute()
 	{
-		GameTools.mute = GameTools.mute ? false : true;
+		GameTools.mute = !GameTools.mute;
 		// Needs a scene object named "MainAudio" with an AudioSource.
 		GameObject.Find("MainAudio").audio.volume = GameTools.mute ? 0 : 1;
 	}
