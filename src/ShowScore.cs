@@ -20,7 +20,7 @@ public class ShowScore : MonoBehaviour
 		{
 			bestScore.text = "Best Score: " + GameTools.score;
 			
-			gameBestScore.text = GameTools.score + string.Empty;
+			gameBestScore.text = GameTools.score.ToString();
 			
 			PlayerPrefs.SetInt("BestScore",GameTools.score);
 			// Writes the new best to storage at once instead of waiting for app exit.
@@ -30,7 +30,7 @@ public class ShowScore : MonoBehaviour
 		else
 		{
 			bestScore.text = "Best Score: " + high;
-			gameBestScore.text = high + string.Empty;
+			gameBestScore.text = high.ToString();
 		}
 	}
 }
